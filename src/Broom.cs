@@ -1,0 +1,16 @@
+/*
+ * Empty MonoBehaviour; its Start and Update do nothing.
+ */
+using UnityEngine;
+
+public class Broom : MonoBehaviour {
+    // Use this for initialization
+    void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,50 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class GameLoop : MonoBehaviour {
+
+    public Hydrant lastCheckPoint;
+    private List<Mob> m = new List<Mob>();
+
+    public Vector3 respawnlocation = new Vector3(0, 0, 0);
+
+    public float groundLevel = 8;
+    public float leftBarrier = 3.17f;
+
+    public float timescale = 1;
+
+	// Use this for initialization
+	void Awake () {
+        Time.timeScale = timescale;
+        Camera cr = GameObject.Find("MainCamera").GetComponent<Camera>();
+        Camera.SetupCurrent(cr);
+	}
+
+    void Start() {
+        m.Add(GameObject.Find("Balthazar").GetComponent<BalthazarController>());
+        m.Add(GameObject.Find("Dustin").GetComponent<Dustin>());
+    }
+	// Update is called once per frame
+	void Update () {
+        processEffects();
+	}
+
+
+    private void processEffects()
+    {
+        foreach(Mob meb in m)
+            meb.processEffects();
+    }
+
+    internal void putCameraAboveGround(Camera c)
+    {
+        Vector3 posv = c.transform.position;
+        if (posv.y < GameObject.Find("GameLoop").GetComponent<GameLoop>().groundLevel)
+            c.transform.position = new Vector3(c.transform.position.x, 8f, c.transform.position.z);
+
+        posv = c.transform.position;
+        if(posv.x < GameObject.Find("GameLoop").GetComponent<GameLoop>().leftBarrier)
+            c.transform.position = new Vector3(3.171595f, c.transform.position.y, c.transform.position.z);
+
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+public class SlipperyPlat : MonoBehaviour {
+
+	void Start () {
+		
+	}
+	
+	void Update () {
+	}
+}
