@@ -45,7 +45,7 @@ static void Dump()
 {
     foreach (GameObject g in Host.Objects)
     {
-        List<string> parts = new List<string> { $"{g.name} {g.transform.position} layer={g.layer} tag={g.tag}" };
+        List<string> parts = new List<string> { $"{g.name} {g.transform.position} rotation={g.transform.rotation.eulerAngles.z:0} layer={g.layer} tag={g.tag}" };
         if (g.GetComponent<SpriteRenderer>() is SpriteRenderer s)
             parts.Add($"sprite={s.sprite?.name ?? "none"} enabled={s.enabled} flipX={s.flipX} alpha={s.color.a:0.00}");
         if (g.GetComponent<Text>() is Text t) parts.Add($"text=\"{t.text}\" enabled={t.enabled} alpha={t.color.a:0.00}");
