@@ -4,7 +4,7 @@
  * runs down. Falling makes the body dynamic with gravity. Unless collidesWithGround is set, it
  * also moves the platform to the FallingPlatforms layer and sorts it behind other sprites. Once
  * the platform is more than 10 units above or below its start, respawnPlatform restores its
- * position, rotation, layer, kinematic state and original delay.
+ * position, rotation, layer, kinematic state, resting velocity and original delay.
  */
 using UnityEngine;
 
@@ -62,6 +62,7 @@ public class FallingPlatform : MonoBehaviour
     {
         transform.position = startPos;
         GetComponent<Rigidbody2D>().isKinematic = true;
+        GetComponent<Rigidbody2D>().velocity = new Vector2(0f, 0f);
         this.gameObject.layer = LayerMask.NameToLayer("Ground");
         GetComponent<SpriteRenderer>().sortingOrder = 0;
         GetComponent<Rigidbody2D>().gravityScale = 0f;
