@@ -24,12 +24,13 @@ namespace UnityEngine
             Time.time += Time.deltaTime;
         }
 
-        /// <summary>Empties the scene and resets time and input, so that a new level can be built.</summary>
+        /// <summary>Empties the scene and resets time, input and loaded resources, so that a new level can be built.</summary>
         public static void Clear()
         {
             foreach (GameObject g in GameObject.scene.ToList()) g.Remove();
             GameObject.unstarted.Clear();
             Physics2D.contacts.Clear();
+            lock (Resources.loaded) Resources.loaded.Clear();
             Time.time = 0;
             Time.timeScale = 1;
             Input.Release();

@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        static readonly Dictionary<(string, Type), Object> loaded = new Dictionary<(string, Type), Object>();
+        internal static readonly Dictionary<(string, Type), Object> loaded = new Dictionary<(string, Type), Object>();
 
         public static Object Load(string path) => Load<Object>(path);
 
