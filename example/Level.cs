@@ -96,6 +96,10 @@ public static class Level
         line.rotationSpeed = 1;
         line.smartsDrainRate = 0.02f;
         Make("LineTip", 56, 6, rope.transform);
+        GameObject spinning = Make("SpinningRope", 25.5f, 9.5f);
+        Trigger(spinning, 0.3f, 2.5f).offset = new Vector2(0, -1.25f);
+        spinning.AddComponent<ToyLine>().rotationSpeed = 2;
+        Make("LineTip", 25.5f, 7, spinning.transform);
 
         Make("Attraction", 65, 4.5f).AddComponent<Attraction>().smartsDrainRate = 0.05f;
         GameObject vacuum = Make("VacuumCleaner", 76, 4.4f);
