@@ -40,7 +40,7 @@ namespace UnityEngine
         /// <summary>The live objects, in creation order.</summary>
         public static IReadOnlyList<GameObject> Objects => GameObject.scene.ToList();
 
-        static IEnumerable<MonoBehaviour> Scripts() => GameObject.scene.ToList().SelectMany(g => g.Components).OfType<MonoBehaviour>();
+        static IEnumerable<MonoBehaviour> Scripts() => GameObject.All<MonoBehaviour>();
 
         internal static void Send(GameObject g, string method, object arg)
         {

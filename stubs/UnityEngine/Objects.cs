@@ -67,6 +67,9 @@ namespace UnityEngine
 
         internal IEnumerable<Component> Components => components.ToList();
 
+        /// <summary>Every component of type T on the live objects, in creation order.</summary>
+        internal static List<T> All<T>() => scene.ToList().SelectMany(g => g.Components).OfType<T>().ToList();
+
         void Attach(Component c)
         {
             c.gameObject = this;

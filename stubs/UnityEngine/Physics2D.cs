@@ -65,8 +65,7 @@ namespace UnityEngine
     {
         internal static Dictionary<(Collider2D, Collider2D), bool> contacts = new Dictionary<(Collider2D, Collider2D), bool>();
 
-        static List<Collider2D> Colliders() =>
-            GameObject.scene.SelectMany(g => g.Components).OfType<Collider2D>().Where(c => c.enabled).ToList();
+        static List<Collider2D> Colliders() => GameObject.All<Collider2D>().Where(c => c.enabled).ToList();
 
         public static RaycastHit2D BoxCast(Vector2 origin, Vector2 size, float angle, Vector2 direction, float distance, int layerMask)
         {
@@ -114,16 +113,16 @@ namespace UnityEngine
         internal static void Step()
         {
             float dt = Time.fixedDeltaTime;
-            List<Rigidbody2D> bodies = GameObject.scene.SelectMany(g => g.Components).OfType<Rigidbody2D>().ToList();
+            List<Rigidbody2D> bodies = GameObject.All<Rigidbody2D>();
             foreach (Rigidbody2D r in bodies)
             {
                 if (!r.isKinematic) r.velocity.y -= 9.81f * r.gravityScale * dt;
                 r.transform.position += (Vector3)(r.velocity * dt);
             }
-            List<Collider2D> solid = Colliders().Where(c => !c.isTrigger).ToList();
+            Dictionary<Collider2D, Rigidbody2D> solid = Colliders().Where(c => !c.isTrigger).ToDictionary(c => c, c => c.body);
             foreach (Rigidbody2D r in bodies.Where(r => !r.isKinematic))
-                foreach (Collider2D own in solid.Where(c => c.body == r))
-                    foreach (Collider2D other in solid.Where(c => c.body != r))
+                foreach (Collider2D own in solid.Keys.Where(c => solid[c] == r))
+                    foreach (Collider2D other in solid.Keys.Where(c => solid[c] != r))
                         PushOut(r, own, other, dt);
             UpdateContacts();
         }
@@ -157,15 +156,14 @@ namespace UnityEngine
 
         static void UpdateContacts()
         {
-            List<Collider2D> all = Colliders().OrderBy(c => c.id).ToList();
+            var all = Colliders().OrderBy(c => c.id).Select(c => (collider: c, body: c.body, box: c.bounds)).ToList();
             var now = new Dictionary<(Collider2D, Collider2D), bool>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
                 {
-                    Collider2D a = all[i], b = all[j];
-                    Rigidbody2D ra = a.body, rb = b.body;
-                    if ((ra == null && rb == null) || ra == rb) continue;
-                    Bounds x = a.bounds, y = b.bounds;
+                    Collider2D a = all[i].collider, b = all[j].collider;
+                    if ((all[i].body == null && all[j].body == null) || all[i].body == all[j].body) continue;
+                    Bounds x = all[i].box, y = all[j].box;
                     if (x.min.x <= y.max.x + 0.01f && y.min.x <= x.max.x + 0.01f && x.min.y <= y.max.y + 0.01f && y.min.y <= x.max.y + 0.01f)
                         now[(a, b)] = a.isTrigger || b.isTrigger;
                 }
