@@ -46,8 +46,8 @@ public static class Level
         dog.AddComponent<Rigidbody2D>().gravityScale = 2;
         dog.AddComponent<BoxCollider2D>().size = new Vector2(0.9f, 0.7f);
         dog.AddComponent<BalthazarController>().jumpForce = 9;
-        GameObject pee = Make("PeeCollider", Start.x + 0.5f, Start.y, dog.transform);
-        Trigger(pee, 0.4f, 0.6f);
+        GameObject pee = Make("PeeCollider", Start.x, Start.y, dog.transform);
+        Trigger(pee, 0.4f, 0.6f).offset = new Vector2(0.5f, 0);
         pee.AddComponent<PeeCollider>();
         GameObject emitters = Make("ParticleEmitters", Start.x, Start.y, dog.transform);
         foreach (string name in new[] { "MoveParticles", "JumpParticles", "ScareParticles", "ExcitementParticles" })

@@ -48,8 +48,9 @@ static void Dump()
         List<string> parts = new List<string> { $"{g.name} {g.transform.position} rotation={g.transform.rotation.eulerAngles.z:0} layer={g.layer} tag={g.tag}" };
         if (g.GetComponent<SpriteRenderer>() is SpriteRenderer s)
             parts.Add($"sprite={s.sprite?.name ?? "none"} enabled={s.enabled} flipX={s.flipX} alpha={s.color.a:0.00}");
+        if (g.GetComponent<SpriteRenderer>()?.sprite?.texture is Texture2D x) parts.Add($"filled={Enumerable.Range(0, x.width).Count(i => x.GetPixel(i, x.height / 2).a == 1)}/{x.width}");
         if (g.GetComponent<Text>() is Text t) parts.Add($"text=\"{t.text}\" enabled={t.enabled} alpha={t.color.a:0.00}");
-        foreach (Behaviour ui in new Behaviour[] { g.GetComponent<Button>(), g.GetComponent<Image>(), g.GetComponent<Outline>() }.Where(c => c != null))
+        foreach (Behaviour ui in new Behaviour[] { g.GetComponent<Button>(), g.GetComponent<Image>(), g.GetComponent<Shadow>(), g.GetComponent<Outline>() }.Where(c => c != null).Distinct())
             parts.Add($"{ui.GetType().Name}.enabled={ui.enabled}");
         if (g.GetComponent<Light>() is Light l) parts.Add($"light={l.intensity:0.00}");
         if (g.GetComponent<Animator>() is Animator a)

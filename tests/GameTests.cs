@@ -142,6 +142,10 @@ public class GameTests
         SpriteRenderer hydrant = Play.Get<SpriteRenderer>("Hydrant");
         Assert.Equal("hydrant", hydrant.sprite.name);
         Assert.True(Play.Get<SpriteRenderer>("HydrantBone").enabled);
+        Play.Put("Balthazar", 11, 4.4f);
+        Play.Frames(1);
+        Play.Until(() => hydrant.sprite.name == "hydrant", 30, "left");
+        Assert.InRange(DogAt.x, 9.9f, 10.1f);
         Play.Frames(1, "space");
         Assert.True(Dog.frozen);
         Assert.Equal(true, Dog.a.parameters["Peeing"]);
