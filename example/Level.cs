@@ -31,8 +31,9 @@ public static class Level
         Solid(Make("Floor4", 42.5f, 2), 3, 4, ground);
         Solid(Make("Floor5", 51.5f, 2), 3, 4, ground);
         Solid(Make("Floor6", 64.5f, 2), 11, 4, ground);
-        Solid(Make("Shelf", 76, 3.95f), 8, 0.1f, ground);
-        Solid(Make("Floor7", 85, 2), 10, 4, ground);
+        Solid(Make("Floor7", 76, 2), 8, 4, ground);
+        Solid(Make("Cupboard", 80.25f, 4.25f), 0.5f, 0.5f, ground);
+        Solid(Make("Floor8", 85, 2), 10, 4, ground);
 
         GameObject sofa = Make("SofaTop", 22.5f, 5.4f);
         Solid(sofa, 3, 0.2f, ground).usedByEffector = true;

@@ -42,9 +42,9 @@ public class MovableScare : Scare
 
     private bool thereIsAWall(float direction)
     {
-        // Origin is 0.5 units ahead and 0.2 below half the collider height, with a 0.1-unit box
+        // Origin is 0.5 units ahead and 0.2 above the bottom of the collider, with a 0.1-unit box
         // cast 0.1 further in the facing direction.
-        if (Physics2D.BoxCast(transform.position - new Vector3(-1f * direction * 0.5f, (getColliderSizeY()/2)+0.2f, 0f), new Vector2(0.1f, 0.1f), 0f, new Vector2(direction, 0f), 0.1f, 1 << LayerMask.NameToLayer("Ground")).collider != null)
+        if (Physics2D.BoxCast(transform.position - new Vector3(-1f * direction * 0.5f, (getColliderSizeY()/2)-0.2f, 0f), new Vector2(0.1f, 0.1f), 0f, new Vector2(direction, 0f), 0.1f, 1 << LayerMask.NameToLayer("Ground")).collider != null)
         {
             return true;
         }
