@@ -48,8 +48,8 @@ public class SmartsObject : MonoBehaviour
             return false;
         }
 
-        // The first Ground hit the loop reaches decides the result: one tagged TransparentToScares
-        // passes at once, any other blocks; non-Ground hits are ignored.
+        // Any Ground hit on the line blocks unless it is tagged TransparentToScares; the loop looks
+        // on past transparent and non-Ground hits.
         foreach (RaycastHit2D hit in Physics2D.RaycastAll(this.transform.position, balthazarPosition - this.transform.position, Mathf.Sqrt((balthazarPosition-this.transform.position).sqrMagnitude)))
         {
             if (hit.collider.gameObject.layer == LayerMask.NameToLayer("Ground"))
@@ -60,7 +60,7 @@ public class SmartsObject : MonoBehaviour
                 }
                 else
                 {
-                    return true;
+                    continue;
                 }
             }
         }

@@ -100,6 +100,11 @@ public class RuleTests
         Assert.Equal(-0.001f, Drain(10), 4);
         wall.tag = "TransparentToScares";
         Assert.Equal(0.999f, Drain(10), 4);
+        GameObject solid = new GameObject("Solid");
+        solid.transform.position = new Vector3(9, 4.5f);
+        solid.layer = LayerMask.NameToLayer("Ground");
+        solid.AddComponent<BoxCollider2D>();
+        Assert.Equal(-0.001f, Drain(7.5f), 4);
         Dog.frozen = true;
         Assert.Equal(-0.001f, Drain(10), 4);
     }
