@@ -197,6 +197,7 @@ public class BalthazarController : Mob
             }
 
 
+            groundedDelay = jumpMercy;
             grounded = true;
         }
         else
@@ -335,7 +336,7 @@ public class BalthazarController : Mob
         //Top Down Jump
 
 
-        if (Input.GetKey(KeyCode.Space) || Input.GetKey(KeyCode.Joystick1Button0) && !frozen)
+        if ((Input.GetKey(KeyCode.Space) || Input.GetKey(KeyCode.Joystick1Button0)) && !frozen)
         {
 
             if (!atCheckpoint)

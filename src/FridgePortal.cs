@@ -30,7 +30,7 @@ public class FridgePortal : MonoBehaviour
     void FixedUpdate()
     {
 
-        if (this.getDistanceFromBalthazar() < 5f &&  (open == false))
+        if (this.getDistanceFromBalthazar() < 5f &&  (open == false) && !whirlInitialized)
         {
             GetComponent<Animator>().SetTrigger("Opening");
             open = true;

@@ -106,10 +106,10 @@ class ThoughtFloatingTextEvent : Effect
     public override void onApply()
     {
 
-        // Looks for an object named exactly ThoughtBOX, with no mob suffix; if one exists, the
-        // effect is flagged for deletion, and dontProcess stops onDuration from ever creating a
+        // Looks for this mob's bubble, ThoughtBOX plus m's name; if one exists, the effect is
+        // flagged for deletion, and dontProcess stops onDuration from ever creating a second
         // bubble.
-        if (GameObject.Find("ThoughtBOX") != null)
+        if (GameObject.Find("ThoughtBOX" + m.name) != null)
         {
             delete = true;
             dontProcess = true;
