@@ -34,7 +34,7 @@ public class DogCommonTests
     {
         Assert.Equal(new[] { 125, 60 }, Helpers.calculateBoxForText("Woof!"));
         Assert.Equal(new[] { 1000, 120 }, Helpers.calculateBoxForText(new string('a', 31)));
-        Assert.Equal(new Dictionary<string, float> { ["Hi "] = 1.5f, [" there"] = 3 }, Helpers.divideDialogue("Hi*there", 0.5f));
+        Assert.Equal(new Dictionary<string, float> { ["Hi "] = 1.5f, ["there"] = 2.5f }, Helpers.divideDialogue("Hi*there", 0.5f));
         Assert.Equal(3, Helpers.divideDialogue("Hi*there")["Hi "]);
         Assert.Equal("a\nb", Helpers.divideLore("a**b"));
 

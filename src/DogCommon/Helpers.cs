@@ -67,7 +67,7 @@ namespace DogCommon
                 if (i == te.Length - 1 || te[i] == '*')
                 {
                     retval.Add(te.Substring(pos, (i - pos) + 1).Replace('*',' '), calculateTime(te.Substring(pos,(i - pos) + 1),optspeed));
-                    pos = i;
+                    pos = i + 1;
                 }
             }
 
@@ -201,8 +201,8 @@ namespace DogCommon
 
             GameObject drawmy = GameObject.Find(g.name + "_LOOP");
 
-            linearLoopObject(c, g, v, .001f);
-            linearLoopObject(c, drawmy, v, .001f);
+            linearLoopObject(c, g, v, vscale);
+            linearLoopObject(c, drawmy, v, vscale);
 
             return true;
         }
