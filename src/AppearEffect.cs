@@ -16,17 +16,17 @@ public class AppearEffect : Effect {
     public override void onDuration()
     {
         Color temp = m.gameObject.GetComponent<SpriteRenderer>().color;
-        float xx =  0f;
+        float alphaStep =  0f;
         
         if (duration > 0)
         {
-            xx = Time.deltaTime / duration;
+            alphaStep = Time.deltaTime / duration;
         }
         else
         {
-            xx = 0.1f;
+            alphaStep = 0.1f;
         }
-        temp.a = temp.a + xx;
+        temp.a = temp.a + alphaStep;
         m.gameObject.GetComponent<SpriteRenderer>().color = temp;
 
     }

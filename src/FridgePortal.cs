@@ -20,7 +20,7 @@ public class FridgePortal : MonoBehaviour
 
     }
 
-    public float getDistanceFromBalthazar()
+    public float getSquaredDistanceFromBalthazar()
     {
         Vector3 b = GameObject.Find("Balthazar").transform.position;
         // Returns the squared distance, so the 5 in FixedUpdate is a radius of about 2.24 units.
@@ -30,7 +30,7 @@ public class FridgePortal : MonoBehaviour
     void FixedUpdate()
     {
 
-        if (this.getDistanceFromBalthazar() < 5f &&  (open == false) && !whirlInitialized)
+        if (this.getSquaredDistanceFromBalthazar() < 5f &&  (open == false) && !whirlInitialized)
         {
             GetComponent<Animator>().SetTrigger("Opening");
             open = true;

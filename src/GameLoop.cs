@@ -32,8 +32,8 @@ public class GameLoop : MonoBehaviour {
 
     private void processEffects()
     {
-        foreach(Mob meb in m)
-            meb.processEffects();
+        foreach(Mob mob in m)
+            mob.processEffects();
     }
 
     internal void putCameraAboveGround(Camera c)

@@ -58,7 +58,7 @@ public class Hydrant : MonoBehaviour
 		}
 	}
 
-	public void stopAnimatatingPeePossibility() {
+	public void stopAnimatingPeePossibility() {
 		if (!checkPoint) {
 			GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Sprites/Devices/Hydrant/hydrant_simple");
 			foreach (Transform child in this.transform) {

@@ -25,7 +25,7 @@ public class PeeCollider : MonoBehaviour
     {
         if (other.gameObject.tag == "Checkpoint")
         {
-            other.GetComponent<Hydrant>().stopAnimatatingPeePossibility();
+            other.GetComponent<Hydrant>().stopAnimatingPeePossibility();
             b.atCheckpoint = false;
             b.checkpoint = other.gameObject;
         }

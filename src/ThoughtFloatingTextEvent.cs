@@ -17,11 +17,11 @@ class ThoughtFloatingTextEvent : Effect
     public bool displayed = false;
     private bool dontProcess = false;
     public Color tc;
-    public ThoughtFloatingTextEvent(string v1, float duration, float delay, Color tc, bool higher = false) : base()
+    public ThoughtFloatingTextEvent(string thought, float duration, float delay, Color tc, bool higher = false) : base()
     {
         description = "thought";
         this.higher = higher;
-        this.thought = v1;
+        this.thought = thought;
         this.delay = delay;
         // Example: delay 2 and duration 2 give 4 seconds in total, with the text shown for the
         // last two.

@@ -59,9 +59,9 @@ namespace DogCommon
             Texture2D tex = new Texture2D(width, height, TextureFormat.ARGB32, false);
 
             // Make the texture black.
-            for (int y = 0; y < tex.width; y++)
-                for (int x = 0; x < tex.height; x++)
-                    tex.SetPixel(y, x, new Color(0, 0, 0, .5f));
+            for (int x = 0; x < tex.width; x++)
+                for (int y = 0; y < tex.height; y++)
+                    tex.SetPixel(x, y, new Color(0, 0, 0, .5f));
             tex.Apply();
 
             Sprite s = Sprite.Create(tex, new Rect(0, 0, width, height), new Vector2(.5f, .5f), 1);
@@ -79,13 +79,13 @@ namespace DogCommon
             // Create a new texture.
             Texture2D tex = new Texture2D(width, height, TextureFormat.ARGB32, false);
 
-            for (int y = 0; y < tex.width; y++)
-                for (int x = 0; x < tex.height; x++)
+            for (int x = 0; x < tex.width; x++)
+                for (int y = 0; y < tex.height; y++)
                 {
-                    if (y <= 3 || x <= 3 || y >= tex.width - 3 || x >= tex.height - 3)
-                        tex.SetPixel(y, x, new Color(197f/255, 119f/255, 53f/255, 1f));
+                    if (x <= 3 || y <= 3 || x >= tex.width - 3 || y >= tex.height - 3)
+                        tex.SetPixel(x, y, new Color(197f/255, 119f/255, 53f/255, 1f));
                     else
-                        tex.SetPixel(y, x, new Color(0, 0, 0, .5f));
+                        tex.SetPixel(x, y, new Color(0, 0, 0, .5f));
                 }
             tex.Apply();
 
@@ -119,9 +119,9 @@ namespace DogCommon
             Texture2D tex = new Texture2D(width, height, TextureFormat.ARGB32, false);
 
             // Make the texture black.
-            for (int y = 0; y < tex.width; y++)
-                for (int x = 0; x < tex.height; x++)
-                    tex.SetPixel(y, x, new Color(0, 0, 0, .5f));
+            for (int x = 0; x < tex.width; x++)
+                for (int y = 0; y < tex.height; y++)
+                    tex.SetPixel(x, y, new Color(0, 0, 0, .5f));
             tex.Apply();
 
             Sprite s = Sprite.Create(tex, new Rect(0, 0, width, height), new Vector2(.5f, .5f), 1);

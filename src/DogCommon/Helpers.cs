@@ -48,12 +48,12 @@ namespace DogCommon
             pixelUV.x = hitpoint.x + rend.bounds.extents.x;
             pixelUV.y = hitpoint.y + rend.bounds.extents.y;
 
-            Texture2D text = g.GetComponent<SpriteRenderer>().sprite.texture;
+            Texture2D tex = g.GetComponent<SpriteRenderer>().sprite.texture;
 
-            int x = (int)((pixelUV.x * text.width) / (rend.bounds.extents.x * 2f));
-            int y = (int)((pixelUV.y * text.height) / (rend.bounds.extents.y * 2f));
+            int x = (int)((pixelUV.x * tex.width) / (rend.bounds.extents.x * 2f));
+            int y = (int)((pixelUV.y * tex.height) / (rend.bounds.extents.y * 2f));
 
-            return text.GetPixel(x, y);
+            return tex.GetPixel(x, y);
 
         }
 
@@ -199,10 +199,10 @@ namespace DogCommon
                 dummy.transform.position -= new Vector3(x, 0, 0);
             }
 
-            GameObject drawmy = GameObject.Find(g.name + "_LOOP");
+            GameObject loopDummy = GameObject.Find(g.name + "_LOOP");
 
             linearLoopObject(c, g, v, vscale);
-            linearLoopObject(c, drawmy, v, vscale);
+            linearLoopObject(c, loopDummy, v, vscale);
 
             return true;
         }
