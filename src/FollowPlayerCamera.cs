@@ -16,17 +16,14 @@ public class FollowPlayerCamera : MonoBehaviour
         Vector3 playerPosition = GameObject.Find("Balthazar").transform.position;
         playerPosition.z = distanceToPlane;
         Vector3 offset = this.transform.position - playerPosition;
-        float offsetMagniteude = offset.sqrMagnitude;
 
         this.transform.position -= offset*0.1f;
-        Vector3 cameraPos = this.transform.position;
-        if(cameraPos.y < GameObject.Find("GameLoop").GetComponent<GameLoop>().groundLevel)
+        if(this.transform.position.y < GameObject.Find("GameLoop").GetComponent<GameLoop>().groundLevel)
         {
             this.transform.position = new Vector3(this.transform.position.x, 8, this.transform.position.z);
         }
 
-        Vector3 cameraPos2 = this.transform.position;
-        if (cameraPos2.x < GameObject.Find("GameLoop").GetComponent<GameLoop>().leftBarrier)
+        if (this.transform.position.x < GameObject.Find("GameLoop").GetComponent<GameLoop>().leftBarrier)
         {
             this.transform.position = new Vector3(3.171595f, this.transform.position.y, this.transform.position.z);
         }

@@ -38,12 +38,10 @@ public class GameLoop : MonoBehaviour {
 
     internal void putCameraAboveGround(Camera c)
     {
-        Vector3 posv = c.transform.position;
-        if (posv.y < GameObject.Find("GameLoop").GetComponent<GameLoop>().groundLevel)
+        if (c.transform.position.y < GameObject.Find("GameLoop").GetComponent<GameLoop>().groundLevel)
             c.transform.position = new Vector3(c.transform.position.x, 8f, c.transform.position.z);
 
-        posv = c.transform.position;
-        if(posv.x < GameObject.Find("GameLoop").GetComponent<GameLoop>().leftBarrier)
+        if(c.transform.position.x < GameObject.Find("GameLoop").GetComponent<GameLoop>().leftBarrier)
             c.transform.position = new Vector3(3.171595f, c.transform.position.y, c.transform.position.z);
 
     }

@@ -58,10 +58,6 @@ public class SmartsObject : MonoBehaviour
                 {
                     return false;
                 }
-                else
-                {
-                    continue;
-                }
             }
         }
 

@@ -58,20 +58,19 @@ class ThoughtFloatingTextEvent : Effect
             // Anchoring min and max to m's viewport point keeps the bubble on m as m or the camera
             // moves.
             t.GetComponent<RectTransform>().anchorMin = c.WorldToViewportPoint(pos);
-            t.GetComponent<RectTransform>().anchorMax = c.WorldToViewportPoint(pos); ;
+            t.GetComponent<RectTransform>().anchorMax = c.WorldToViewportPoint(pos);
         }
     }
 
     private void createThoughtBox()
     {
         BaseUI u = GameObject.Find("UI").GetComponent<BaseUI>();
-        String text = thought;
-        int[] calcBox = DogCommon.Helpers.calculateBoxForText(text);
+        int[] calcBox = DogCommon.Helpers.calculateBoxForText(thought);
         GameObject s = u.generateText(calcBox[0], calcBox[1]);
         // Kept hidden while its text, color and position are set, then shown after makeVisible.
         s.GetComponent<Text>().enabled = false;
         s.name = "ThoughtBOX" + m.name;
-        s.GetComponent<Text>().text = text;
+        s.GetComponent<Text>().text = thought;
         s.GetComponent<Text>().color =tc;
 
         Vector3 pos = m.transform.position;

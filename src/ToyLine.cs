@@ -199,7 +199,6 @@ public class ToyLine : Hangable
 
     public Vector3 getNearestPointToLine(Vector3 p)
     {
-        Vector3 nearestPoint;
         Vector3 v = this.transform.position;
         Vector3 w = this.getTip();
         float l2 = (v - w).sqrMagnitude;
@@ -212,8 +211,7 @@ public class ToyLine : Hangable
         // (0,-4), p (2,-1) gives l2 16, dot 4, t 0.25, and the point (0,-1). A point above the
         // pivot clamps to t 0, which is the pivot.
         float t = Mathf.Max(0, Mathf.Min(1, Vector3.Dot(p - v, w - v) / l2));
-        nearestPoint = v + t * (w - v);
-        return nearestPoint;
+        return v + t * (w - v);
     }
 
     public override void attractBalthazar(float d)
@@ -271,8 +269,7 @@ public class ToyLine : Hangable
             {
                 pendulumDirection = 1f;
             }
-            float a = 1f;
-            this.transform.Rotate(new Vector3(0f, 0f, a * rotationSpeed * pendulumDirection));
+            this.transform.Rotate(new Vector3(0f, 0f, rotationSpeed * pendulumDirection));
         }
     }
 

@@ -16,8 +16,8 @@ public class ToyRopeScene : Cutscene
     public override void initializeScene()
     {
         base.initializeScene();
-        participants.Add(GameObject.Find("Balthazar").GetComponent<BalthazarController>() as Mob);
-        participants.Add(GameObject.Find("Dustin").GetComponent<Dustin>() as Mob);
+        participants.Add(GameObject.Find("Balthazar").GetComponent<BalthazarController>());
+        participants.Add(GameObject.Find("Dustin").GetComponent<Dustin>());
         d.applyEffect(new ThoughtFloatingTextEvent("You're doing fantastic! ", 2, 0, dColor, true));
         // The 2-second delay matches the first bubble's 2-second display time, so the two lines
         // show one after the other.

@@ -30,7 +30,7 @@ namespace DogCommon
             GameObject retval = new GameObject();
             retval.name = "Icons";
 
-            return retval; ;
+            return retval;
         }
 
         internal static void initializeTextComponent(GameObject g)
