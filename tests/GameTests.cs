@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test for each game job, played on the example's level.</summary>
+/// <summary>One test for each thing the game does, played on the example's level.</summary>
 public class GameTests
 {
     static BalthazarController Dog => Play.Dog;

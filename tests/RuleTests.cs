@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules and branches that the jobs rest on.</summary>
+/// <summary>The rules and branches that the game rests on.</summary>
 public class RuleTests
 {
     static BalthazarController Dog => Play.Dog;
