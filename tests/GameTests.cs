@@ -222,10 +222,7 @@ public class GameTests
     [Fact]
     public void TheDogHangsOnTheRopeClimbsAndJumpsOff()
     {
-        Play.Level();
-        ToyLine rope = Play.Get<ToyLine>("Rope");
-        Play.Put("Balthazar", (56 + rope.getTip().x) / 2, (9.5f + rope.getTip().y) / 2);
-        Play.Frames(1);
+        ToyLine rope = Play.OnTheRope();
         Assert.True(Dog.hanging);
         Assert.Same(rope.transform, Dog.transform.parent);
         Assert.Equal(0, Dog.r.gravityScale);

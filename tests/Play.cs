@@ -46,5 +46,15 @@ static class Play
         return output;
     }
 
+    /// <summary>Builds the level and puts the dog halfway down the swinging rope for one frame; returns the rope.</summary>
+    public static ToyLine OnTheRope()
+    {
+        Level();
+        ToyLine rope = Get<ToyLine>("Rope");
+        Put("Balthazar", (56 + rope.getTip().x) / 2, (9.5f + rope.getTip().y) / 2);
+        Frames(1);
+        return rope;
+    }
+
     public static void Put(string name, float x, float y) => GameObject.Find(name).transform.position = new Vector3(x, y);
 }

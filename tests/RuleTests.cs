@@ -128,10 +128,7 @@ public class RuleTests
     [Fact]
     public void TheRopeLimitsClimbingAndDropsTheDogWithoutSmarts()
     {
-        Play.Level();
-        ToyLine rope = Play.Get<ToyLine>("Rope");
-        Play.Put("Balthazar", (56 + rope.getTip().x) / 2, (9.5f + rope.getTip().y) / 2);
-        Play.Frames(1);
+        ToyLine rope = Play.OnTheRope();
         Dog.transform.localPosition = new Vector3(0, -0.05f);
         Play.Frames(1, "up", "space");
         Assert.Equal(-0.05f, Dog.transform.localPosition.y, 4);
